@@ -47,7 +47,6 @@ public class PlayerScript : MonoBehaviour
     ActMasterScript AMS;
     GameMasterScript GMS;
     int hitIndex;
-    int iSelectedAct;
 
 
     void Awake()
@@ -183,14 +182,12 @@ public class PlayerScript : MonoBehaviour
         Invoke("ClearComm", 5f);
 
 
-        // Every live act of the hit kind is flagged dead; only the last match's index reaches
-        // KillAct.
+        // Every live act of the hit kind is flagged dead; KillAct hides every act so flagged.
         for (int i = 0; i < Global.Acts.Count; i++)
         {
             if (Global.Acts[i].iAct == hitIndex)
             {
                 Global.Acts[i].AAS.ActDead = true;
-                iSelectedAct = i;
                 // Delayed so the flag and UI reset finish first; Invoke runs on scaled time, which
                 // is restored below.
                 Invoke("KillAct", 0.1f);
@@ -205,7 +202,10 @@ public class PlayerScript : MonoBehaviour
 
     void KillAct()
     {
-        Global.Acts[iSelectedAct].ActGO.SetActive(false);
+        for (int i = 0; i < Global.Acts.Count; i++)
+        {
+            if (Global.Acts[i].AAS.ActDead) Global.Acts[i].ActGO.SetActive(false);
+        }
 
         bool AllDiscovered = true;
         bool AnyDead = false;
