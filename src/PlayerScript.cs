@@ -188,11 +188,11 @@ public class PlayerScript : MonoBehaviour
             if (Global.Acts[i].iAct == hitIndex)
             {
                 Global.Acts[i].AAS.ActDead = true;
-                // Delayed so the flag and UI reset finish first; Invoke runs on scaled time, which
-                // is restored below.
-                Invoke("KillAct", 0.1f);
             }
         }
+        // Delayed so the flag and UI reset finish first; Invoke runs on scaled time, which
+        // is restored below.
+        Invoke("KillAct", 0.1f);
 
         nameDropdown.gameObject.SetActive(false);
         Time.timeScale = 1f;
