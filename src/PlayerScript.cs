@@ -113,19 +113,19 @@ public class PlayerScript : MonoBehaviour
 
         // Euler x is 0..360; below 180 the nose is down, above 180 it is up, and the slider shows
         // it as a signed angle.
-        float zAngle = transform.eulerAngles.x;
-        if (zAngle < 180) pitchSlider.value = -zAngle;
-        else pitchSlider.value = 360f - zAngle;
+        float xAngle = transform.eulerAngles.x;
+        if (xAngle < 180) pitchSlider.value = -xAngle;
+        else pitchSlider.value = 360f - xAngle;
 
         // Past 30 degrees either way, input that would pitch further is dropped; the return also
         // skips the pitch torque for this step.
-        if (zAngle > MAX_PITCH && zAngle < MIN_PITCH)
+        if (xAngle > MAX_PITCH && xAngle < MIN_PITCH)
         {
-            if (zAngle < 180)
+            if (xAngle < 180)
             {
                 if (pitchInput > 0) return;
             }
-            else if (zAngle > 180)
+            else if (xAngle > 180)
             {
                 if (pitchInput < 0) return;
             }
