@@ -62,8 +62,7 @@ public class SurfaceScript : MonoBehaviour
         }
 
         // Height stays fixed at 64; only the horizontal offset moves.
-        Vector3 pos = new Vector3(Xoffset, 64f, Zoffset);
-        transform.position = pos;
+        transform.position = new Vector3(Xoffset, 64f, Zoffset);
     }
 
 
